@@ -428,6 +428,10 @@ namespace PlaceValueChallenge
                         value = rand.Next(currentTargetValue * 10000, (currentTargetValue + 1) * 10000);
                         value += addValues(5);
                         break;
+                    case 6:
+                        value = rand.Next(currentTargetValue * 100000, (currentTargetValue + 1) * 100000);
+                        value += addValues(6);
+                        break;
                 }
                 Console.WriteLine("Generated: " + value + " VALID");
             }
