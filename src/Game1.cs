@@ -182,6 +182,7 @@ namespace PlaceValueChallenge
 
             soundEngine = new SoundEngineWP7(this);
             Components.Add(soundEngine);
+            soundEngine.LoadContent(this);
             MediaPlayer.Volume = 0.5f;
 
             white = new Texture2D(GraphicsDevice, 1, 1);
