@@ -26,15 +26,13 @@ namespace Android.Views
         static GameWindow window;
 
         /// <summary>
-        /// Reports touches on the window; SDL drops its watches when it quits, so each new window
-        /// gets one.
+        /// From now on touches are reported on this window.
         /// </summary>
         public static void Attach(GameWindow view)
         {
-            if (view == window)
-                return;
+            if (window == null)
+                SDL_AddEventWatch(watch, IntPtr.Zero);
             window = view;
-            SDL_AddEventWatch(watch, IntPtr.Zero);
         }
 
         // SDL_MouseButtonEvent holds the button at byte 16, SDL_MouseMotionEvent the buttons held as
