@@ -140,19 +140,10 @@ sealed class Player : IDisposable
     public static T Get<T>(object owner, string field) => (T)Field(owner, field).GetValue(owner);
 
     public static object Call(object owner, string method, params object[] arguments) =>
-        owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)
-            .Invoke(owner, arguments);
+        owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, arguments);
 
-    static FieldInfo Field(object owner, string field)
-    {
-        for (Type type = owner.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (info != null)
-                return info;
-        }
-        throw new MissingFieldException(owner.GetType().Name, field);
-    }
+    static FieldInfo Field(object owner, string field) =>
+        owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 
     // An SDL_MouseButtonEvent: type, then the button at 16, its state at 17, x and y at 20 and 24.
     static void Push(uint type, int x, int y)
