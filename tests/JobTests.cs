@@ -22,6 +22,14 @@ public class JobTests
         player.Tap(Buttons[button].X, Buttons[button].Y);
     }
 
+    // Plays the easiest game to its end and waits until the high scores are saved.
+    static void PlayToTheHighScores(Player player)
+    {
+        StartGame(player, 0);
+        player.Wait(121);
+        player.Until(() => player.Get<bool>("scoresUpdated"));
+    }
+
     [Fact]
     public void Start_ShowsTheTitleMenuAtTheDisplaySizeWithScoresAndMusic()
     {
@@ -105,9 +113,7 @@ public class JobTests
         string scores = string.Concat(Enumerable.Range(1, 9).Select(i => "P" + i + "~" + (100 - i * 10) + "\n"));
         Player.Play(player =>
         {
-            StartGame(player, 0);
-            player.Wait(121);
-            player.Until(() => player.Get<bool>("scoresUpdated"));
+            PlayToTheHighScores(player);
 
             Assert.Contains("High Scores: Enter Your Name", player.Output.ToString());
             string[] lines = File.ReadAllLines("highScores.txt");
@@ -126,9 +132,7 @@ public class JobTests
     {
         Player.Play(player =>
         {
-            StartGame(player, 0);
-            player.Wait(121);
-            player.Until(() => player.Get<bool>("scoresUpdated"));
+            PlayToTheHighScores(player);
             Assert.Equal("Noob", player.Get<List<HighScore>>("highScores")[0].Name());
             player.Tap(500, 400);
             Assert.Equal("HighScores", player.State);

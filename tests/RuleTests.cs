@@ -65,10 +65,11 @@ public class RuleTests
 
                     player.Output.GetStringBuilder().Clear();
                     Player.Call(player.Game, "AddNumber");
-                    int value = player.Get<List<Number>>("numbers").Last().value;
+                    Number number = player.Get<List<Number>>("numbers").Last();
+                    int value = number.value;
                     if (player.Output.ToString().Trim() == "Generated: " + value + " VALID")
                     {
-                        Assert.True(new Number(player.Game) { value = value }.isCorrect(target), value + " for " + target);
+                        Assert.True(number.isCorrect(target), value + " for " + target);
                         validPlaces.Add(place);
                     }
                     else
