@@ -59,7 +59,7 @@ namespace PlaceValueChallenge
 
         SoundEngineWP7 soundEngine;
 
-        string highScoresFile = "highScores.txt";
+        string highScoresFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "highScores.txt");
         List<HighScore> highScores;
 
         public Vector2 scale;
@@ -86,8 +86,8 @@ namespace PlaceValueChallenge
             graphics.ApplyChanges();
             graphics.IsFullScreen = true;
             // Layout is authored for 1024x768; scale maps it to the screen, e.g. 1280x800 gives
-            // (1.25, 1.0417). It uses the raw metrics, not the swapped buffer size.
-            scale = new Vector2(displayMetrics.WidthPixels / 1024.0f, displayMetrics.HeightPixels / 768.0f);
+            // (1.25, 1.0417). It uses the landscape buffer size, not the raw metrics.
+            scale = new Vector2(graphics.PreferredBackBufferWidth / 1024.0f, graphics.PreferredBackBufferHeight / 768.0f);
 
             Content.RootDirectory = "Content";
             // 333333 ticks is 1/30 s, so Update runs at 30 frames per second.
@@ -158,14 +158,17 @@ namespace PlaceValueChallenge
             string[] scores = new string[9];
             for (int i = 0; i < highScores.Count; i++)
             {
-                scores[i] = highScores[i].Name() + "~" + highScores[i].Score().ToString();
+                scores[i] = highScores[i].Name().Replace('~', '-') + "~" + highScores[i].Score().ToString();
             }
 
             try
             {
                 File.WriteAllLines(highScoresFile, scores);
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                Console.WriteLine("Exception saving HighScore: " + e.Message);
+            }
         }
 
         protected override void LoadContent()
@@ -315,6 +318,7 @@ namespace PlaceValueChallenge
                         if (hit != null)
                         {
                             numbers.Remove(hit);
+                            hit.Dispose();
                         }
                     }
 
@@ -334,7 +338,10 @@ namespace PlaceValueChallenge
                     }
 
                     if (remove != null)
+                    {
                         numbers.Remove(remove);
+                        remove.Dispose();
+                    }
 
                     // Score also grows by one point per second survived, so it is fractional until
                     // cast.
@@ -620,6 +627,13 @@ namespace PlaceValueChallenge
             base.Initialize();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                white.Dispose();
+            base.Dispose(disposing);
+        }
+
         public bool Collides(int x, int y)
         {
             Point p = new Point(x, y);
@@ -818,7 +832,9 @@ namespace PlaceValueChallenge
             input.SetSingleLine(true);
             alertBuilder.SetView(input);
 
-            // Both buttons set textReturned, so the game can go on; Cancel stores a fixed name.
+            // Both buttons set textReturned, so the game can go on; Cancel stores a fixed name. The
+            // dialog can't be dismissed without a button, which would leave textReturned false.
+            alertBuilder.SetCancelable(false);
             alertBuilder.SetPositiveButton("Ok", (dlg, evt) => 
             { 
                 resultString = input.Text;

@@ -51,6 +51,13 @@ namespace Android.App
                 return this;
             }
 
+            // The console has no back key and nothing outside the dialog to tap, so nothing here
+            // cancels it either way.
+            public Builder SetCancelable(bool cancelable)
+            {
+                return this;
+            }
+
             public void Show()
             {
                 Console.WriteLine(title + ": " + message);

@@ -116,12 +116,12 @@ public class JobTests
             PlayToTheHighScores(player);
 
             Assert.Contains("High Scores: Enter Your Name", player.Output.ToString());
-            string[] lines = File.ReadAllLines("highScores.txt");
+            string[] lines = File.ReadAllLines(Player.ScoresFile);
             Assert.Equal(9, lines.Length);
             Assert.Equal("Ada~" + (int)player.Get<float>("score"), lines[0]);
             Assert.Equal(new[] { "P1~90", "P2~80" }, lines.Skip(1).Take(2));
             Assert.DoesNotContain("P9~10", lines);
-            scores = File.ReadAllText("highScores.txt");
+            scores = File.ReadAllText(Player.ScoresFile);
         }, scores, "Ada\n");
 
         Player.Play(player => Assert.Equal("Ada", player.Get<List<HighScore>>("highScores")[0].Name()), scores);

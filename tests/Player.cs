@@ -55,6 +55,8 @@ sealed class Player : IDisposable
 
     const uint InitEvents = 0x4000, Quit = 0x100, MouseButtonDown = 0x401, MouseButtonUp = 0x402;
 
+    public static string ScoresFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "highScores.txt");
+
     public readonly Game1 Game;
     public readonly StringWriter Output = new StringWriter();
     readonly TextWriter console = Console.Out;
@@ -62,9 +64,11 @@ sealed class Player : IDisposable
 
     Player(string scores, string input)
     {
+        // The scores live in the home folder, whatever the working directory.
         Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory().FullName);
         if (scores != null)
-            File.WriteAllText("highScores.txt", scores);
+            File.WriteAllText(ScoresFile, scores);
         Console.SetOut(Output);
         Console.SetIn(new StringReader(input));
         // The window is closed as soon as the game has started, so that Run returns, the launcher goes
