@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Media;
 using System.IO;
 using Android.Util;
 using Android.App;
-using Android.Content;
 using Android.Views;
 using Android.Widget;
 
@@ -69,7 +68,7 @@ namespace PlaceValueChallenge
         {
             graphics = new GraphicsDeviceManager(this);
             DisplayMetrics displayMetrics = new DisplayMetrics();
-            ((Activity)Game.Activity).WindowManager.DefaultDisplay.GetMetrics(displayMetrics);
+            Game.Activity.WindowManager.DefaultDisplay.GetMetrics(displayMetrics);
 
             graphics.PreferredBackBufferWidth = displayMetrics.WidthPixels;
             graphics.PreferredBackBufferHeight = displayMetrics.HeightPixels;
@@ -823,12 +822,12 @@ namespace PlaceValueChallenge
         public TextInput(String defaultText, string inputName)
         {
             var showInput = true;
-            var alertBuilder = new AlertDialog.Builder(Game.Activity as Context);
+            var alertBuilder = new AlertDialog.Builder(Game.Activity);
             alertBuilder.SetTitle("High Scores");
             alertBuilder.SetMessage("Enter Your Name");
             
             // Use an EditText view to get user input.
-            var input = new EditText(Game.Activity as Context);
+            var input = new EditText(Game.Activity);
             input.SetSingleLine(true);
             alertBuilder.SetView(input);
 
@@ -849,7 +848,7 @@ namespace PlaceValueChallenge
                 textReturned = true;
             });
 
-            (Game.Activity as Activity).RunOnUiThread(() => { alertBuilder.Show(); });
+            Game.Activity.RunOnUiThread(() => { alertBuilder.Show(); });
         }
     }
 }
