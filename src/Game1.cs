@@ -238,7 +238,7 @@ namespace PlaceValueChallenge
                     // previous screen cannot start a game.
                     if (Click(touch) && stateTime < 0.0f)
                     {
-                        Microsoft.Xna.Framework.Point pos = new Point((int)touch[0].Position.X, (int)touch[0].Position.Y);
+                        Point pos = new Point((int)touch[0].Position.X, (int)touch[0].Position.Y);
                         for (int i = 0; i < 4; i++)
                         {
                             if (buttons[i].Contains(pos))
@@ -561,7 +561,7 @@ namespace PlaceValueChallenge
                     {
                         Vector2 exit = numberFont.MeasureString("Tap the screen to exit") * scale;
                         spriteBatch.Draw(white, new Rectangle((int)(180 * scale.X), (int)(230 * scale.Y), (int)exit.X, (int)exit.Y), Color.LightGray);
-                        spriteBatch.DrawString(numberFont, "Tap the screen to exit", new Vector2(180, 230) * scale, Color.Blue, 0.0f, Vector2.Zero, 1 * scale.Y, SpriteEffects.None, 0.0f);
+                        spriteBatch.DrawString(numberFont, "Tap the screen to exit", new Vector2(180, 230) * scale, Color.Blue, 0.0f, Vector2.Zero, scale.Y, SpriteEffects.None, 0.0f);
                     }
                     break;
                 case State.Credits:
@@ -601,7 +601,7 @@ namespace PlaceValueChallenge
         private enum State { Menu, Playing, HighScores, TakingInput, Credits }
     }
 
-    public class Number : Microsoft.Xna.Framework.GameComponent
+    public class Number : GameComponent
     {
         Game1 game;
 
@@ -682,7 +682,7 @@ namespace PlaceValueChallenge
             location.Width = (int)size.X;
             location.Height = (int)size.Y;
 
-            Microsoft.Xna.Framework.Rectangle r = new Rectangle((int)(location.X * game.scale.X), (int)(location.Y * game.scale.Y), (int)(location.Width * game.scale.X), (int)(location.Height * game.scale.Y));
+            Rectangle r = new Rectangle((int)(location.X * game.scale.X), (int)(location.Y * game.scale.Y), (int)(location.Width * game.scale.X), (int)(location.Height * game.scale.Y));
 
             spriteBatch.Draw(white, r, Color.White);
             spriteBatch.DrawString(font, value.ToString(), position * game.scale, Color.Black, 0.0f, Vector2.Zero, game.scale.Y, SpriteEffects.None, 0.0f);
@@ -704,7 +704,7 @@ namespace PlaceValueChallenge
         {
             // The sound is loaded on first play. Because the struct is copied in the foreach in
             // PlaySound, each play loads it again unless LoadContent filled the array.
-            if (!(sound != null)) sound = game.Content.Load<SoundEffect>(fileName);
+            if (sound == null) sound = game.Content.Load<SoundEffect>(fileName);
             sound.Play();
         }
     }
