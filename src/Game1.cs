@@ -131,14 +131,14 @@ namespace PlaceValueChallenge
                 {
                     foreach (string highScore in lines)
                     {
-                        string[] soup = highScore.Split('~');
+                        string[] parts = highScore.Split('~');
                         // Lines with no '~' or more than one are skipped.
-                        if (soup.Length == 2)
+                        if (parts.Length == 2)
                         {
-                            int val = Convert.ToInt32(soup[1]);
+                            int val = Convert.ToInt32(parts[1]);
 
                             highScores.RemoveAt(8);
-                            highScores.Add(new HighScore(soup[0], val));
+                            highScores.Add(new HighScore(parts[0], val));
                             highScores.Sort();
                             highScores.Reverse();
                         }
