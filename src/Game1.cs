@@ -207,7 +207,7 @@ namespace PlaceValueChallenge
         {
             // The ten backgrounds are loaded once, late on the menu, rather than in LoadContent.
             if (!bgsLoaded)
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < backgrounds.Length; i++)
                     backgrounds[i] = Content.Load<Texture2D>(@"Backgrounds\Background" + (i + 1));
             bgsLoaded = true;
         }
@@ -239,7 +239,7 @@ namespace PlaceValueChallenge
                     if (Click(touch) && stateTime < 0.0f)
                     {
                         Point pos = new Point((int)touch[0].Position.X, (int)touch[0].Position.Y);
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < buttons.Length; i++)
                         {
                             if (buttons[i].Contains(pos))
                             {
