@@ -93,9 +93,6 @@ namespace PlaceValueChallenge
             TargetElapsedTime = TimeSpan.FromTicks(333333);
 
             rand = new Random();
-
-            Content.RootDirectory = "Content";
-            
         }
 
         protected override void Initialize()
@@ -821,7 +818,6 @@ namespace PlaceValueChallenge
 
         public TextInput(String defaultText, string inputName)
         {
-            var showInput = true;
             var alertBuilder = new AlertDialog.Builder(Game.Activity);
             alertBuilder.SetTitle("High Scores");
             alertBuilder.SetMessage("Enter Your Name");
@@ -837,14 +833,12 @@ namespace PlaceValueChallenge
             alertBuilder.SetPositiveButton("Ok", (dlg, evt) => 
             { 
                 resultString = input.Text;
-                showInput = false;
                 textReturned = true;
             });
 
             alertBuilder.SetNegativeButton("Cancel", (dlg, evt) => 
             {
                 resultString = "Noob";
-                showInput = false; 
                 textReturned = true;
             });
 
