@@ -4,7 +4,7 @@ using System.Linq;
 using PlaceValueChallenge;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on: the score table, the column check and the targets.</summary>
+/// <summary>The rules that the game rests on: the score table, the column check and the targets.</summary>
 public class RuleTests
 {
     [Fact]

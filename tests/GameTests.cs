@@ -10,8 +10,8 @@ using Microsoft.Xna.Framework.Media;
 using PlaceValueChallenge;
 using Xunit;
 
-/// <summary>One test for each job in shared/DESIGN.md, played through the launcher and Activity1.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, played through the launcher and Activity1.</summary>
+public class GameTests
 {
     // The difficulty buttons' centres in layout space, by index: 3 sits between 0 and 1 on screen.
     static readonly Vector2[] Buttons = { new Vector2(540, 275), new Vector2(560, 422), new Vector2(560, 484), new Vector2(545, 355) };
